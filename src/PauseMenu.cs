@@ -55,7 +55,8 @@ public class PauseMenu : MonoBehaviour {
 				codePlz = Resources.Load("Pause Menu (Landscape)", typeof(Transform)) as Transform;
 			}
 			
-			Instantiate(codePlz, codePlz.position, codePlz.rotation);
+			// The loaded menu is the instance at once, so its Start leaves it shown.
+			instance = (Instantiate(codePlz, codePlz.position, codePlz.rotation) as Transform).GetComponent<PauseMenu>();
 		}
 	}
 	
@@ -69,8 +70,11 @@ public class PauseMenu : MonoBehaviour {
 	}
 	
 	void Start () {
-		instance = this;
-		gameObject.SetActiveRecursively(false);
+		// A menu that a level holds from its start hides until Show.
+		if(instance != this) {
+			instance = this;
+			gameObject.SetActiveRecursively(false);
+		}
 		
 		SetCorrectSettingsState();
 		// OnEnable also re-syncs the toggles, so each showing starts with the current sound

@@ -85,9 +85,8 @@ public class TCLayer {
 	}
 
 	public void UnregisterPinchZoom(PinchZoomCallback callback) {
-		// Clears the flag even when other pinch callbacks remain subscribed.
-		registeredPinchZoom = false;
 		pinchZoomCallback -= callback;
+		registeredPinchZoom = pinchZoomCallback != null;
 	}
 
 	public void RegisterElement(GameObject obj, TCPhase phase, TCCallback callback) {

@@ -82,7 +82,7 @@ public class TouchController : MonoBehaviour {
 	
 
 	/// <summary>
-	/// Persistent layers other than the top one would receive the same hit checks as the top layer.
+	/// Persistent layers other than the top one receive the same hit checks as the top layer.
 	/// </summary>
 	static void CheckPersistentLayersHit(TCPhase phase, TouchData touch) {
 		foreach (TCLayer layer in layers) {
@@ -94,13 +94,16 @@ public class TouchController : MonoBehaviour {
 
 	static void CheckPersistentLayersZoomPinch(TouchData[] touchData) {
 		foreach (TCLayer layer in layers) {
-			if (layer != null && layer != GetTopLayer() && layer.isPersistent) {
+			if (layer != null && layer != GetTopLayer() && layer.isPersistent && layer.registeredPinchZoom) {
 				layer.CheckPinchZoom(touchData);
 			}
 		}
 	}
 
 	static void ResetAllPinchZoomDistances () {
+		foreach (TCLayer layer in layers) {
+			layer.lastPinchZoomDistance = 0;
+		}
 	}
 	
 	
@@ -156,31 +159,46 @@ public class TouchController : MonoBehaviour {
 				touchBegan = false;
 			}
 		}
-		// Only the top layer receives touch events here; lower layers get nothing from this loop.
+		// The top layer and the persistent layers under it receive touch events here.
 		foreach(TouchData d in touchData) {
 			if(Began(d.phase)) {		
 				if(GetTopLayer()!=null) {
 					GetTopLayer().CheckElementsForHit(TCPhase.Began, d);
 				}			
+				CheckPersistentLayersHit(TCPhase.Began, d);
 			}
 			else if(Ended(d.phase)) {
 				if(GetTopLayer()!=null) {
 					GetTopLayer().CheckElementsForHit(TCPhase.Tap, d);
 				}
+				CheckPersistentLayersHit(TCPhase.Tap, d);
 				if(GetTopLayer()!=null) {
 					GetTopLayer().CheckElementsForHit(TCPhase.Ended, d);
 				}			
+				CheckPersistentLayersHit(TCPhase.Ended, d);
 			}
 			else if(Moved(d.phase)) {
 				if(GetTopLayer()!=null) {
 					GetTopLayer().CheckElementsForHit(TCPhase.Moved, d);
 				}
+				CheckPersistentLayersHit(TCPhase.Moved, d);
 			}
 			else if(Stationary(d.phase)) {
 				if(GetTopLayer()!=null) {
 					GetTopLayer().CheckElementsForHit(TCPhase.Stationary, d);
 				}
+				CheckPersistentLayersHit(TCPhase.Stationary, d);
 			}
+		}
+		// Each frame with two touches or more reports the pinch; one with fewer ends it.
+		if(touchData.Length>1) {
+			if(GetTopLayer()!=null && GetTopLayer().registeredPinchZoom) {
+				GetTopLayer().CheckPinchZoom(touchData);
+			}
+			CheckPersistentLayersZoomPinch(touchData);
+		}
+		else {
+			ResetAllPinchZoomDistances();
 		}
 	}
 	

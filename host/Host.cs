@@ -59,6 +59,21 @@ public static class Host {
 					+ (o.collider ? " collider " + (o.collider.enabled ? "on" : "off") : "") + (sprite ? " sprite " + sprite.playing : ""));
 			}
 			break;
+		case "alert":
+			string[] parts = line.Substring(6).Split('|');
+			System.Action<string> answered = label => Console.WriteLine("alert answered: " + label);
+			if(parts.Length > 3) {
+				PluginsController.ShowAlert(parts[0], parts[1], parts[2], parts[3], answered);
+			} else {
+				PluginsController.ShowAlert(parts[0], parts[1], parts[2], answered);
+			}
+			break;
+		case "answer":
+			EtceteraAndroidManager.Press(line.Substring(7));
+			break;
+		case "score":
+			PluginsController.ReportScore(long.Parse(words[1]), words[2]);
+			break;
 		case "pause":
 			Time.timeScale = 0;
 			PauseMenu.Show(Screen.orientation, "Resumed", Camera.main.gameObject);

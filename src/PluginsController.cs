@@ -71,15 +71,19 @@ public class PluginsController : MonoBehaviour {
 	}
 	
 	void InitLeaderBoards () {
+		GameCenterBinding.authenticateLocalPlayer();
 	}
 	
 	public static void ShowLeaderboards () {
+		GameCenterBinding.showLeaderboards();
 	}
 	
 	public static void ShowAchievements () {
+		GameCenterBinding.showAchievements();
 	}
 	
 	public static void ReportScore (long score, string leaderboardID) {
+		GameCenterBinding.reportScore(score, leaderboardID);
 	}
 	
 	public static void ShowWebPage (string url) {

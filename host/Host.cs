@@ -10,11 +10,12 @@ public static class Host {
 	public const string MainMenuLevel = "Main Menu";
 	public const string GameLevel = "Game";
 	public const string NewsHost = "news.example.com";
+	static readonly AudioClip menuMusic = new AudioClip { name = "Menu Music" };
 	
 	public static void Main () {
 		Start();
 		foreach(GameObject o in Engine.objects.Where(o => o.collider)) {
-			Console.WriteLine(o.name + " at " + Point(o.name));
+			Console.WriteLine(o.name + " at " + Point(o));
 		}
 		string line;
 		while((line = Console.ReadLine()) != null) {
@@ -55,7 +56,7 @@ public static class Host {
 		case "list":
 			foreach(GameObject o in Engine.objects.Where(o => o.active)) {
 				PackedSprite sprite = o.GetComponent<PackedSprite>();
-				Console.WriteLine(o.name + " at " + Point(o.name) + " scale " + o.transform.localScale.x + " turn " + o.transform.localEulerAngles.z
+				Console.WriteLine(o.name + " at " + Point(o) + " scale " + o.transform.localScale.x + " turn " + o.transform.localEulerAngles.z
 					+ (o.collider ? " collider " + (o.collider.enabled ? "on" : "off") : "") + (sprite ? " sprite " + sprite.playing : ""));
 			}
 			break;
@@ -123,7 +124,11 @@ public static class Host {
 	/// The screen point of an object: every camera here sits at the origin, a unit to a pixel.
 	/// </summary>
 	public static Vector2 Point (string name) {
-		Vector3 p = Find(name).transform.position;
+		return Point(Find(name));
+	}
+	
+	static Vector2 Point (GameObject o) {
+		Vector3 p = o.transform.position;
 		return new Vector2(p.x + Screen.width / 2f, p.y + Screen.height / 2f);
 	}
 	
@@ -165,7 +170,7 @@ public static class Host {
 		MainMenu menu = new GameObject("Main Menu").AddComponent<MainMenu>();
 		menu.mainGameLevel = GameLevel;
 		menu.newsURL = NewsHost;
-		menu.bgm = new AudioClip { name = "Menu Music" };
+		menu.bgm = menuMusic;
 		menu.playAnim = Button("Play", 0, 150, null);
 		menu.moreGamesAnim = Button("More Games", 0, 50, null);
 		menu.gameCenterAnim = Button("Game Center", 0, -50, null);

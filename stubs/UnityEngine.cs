@@ -19,8 +19,7 @@ public class Object {
 	public static bool operator != (Object a, Object b) { return !(a == b); }
 	
 	public static void Destroy (Object o) {
-		GameObject go = o as GameObject;
-		if(o is GameObject) {
+		if(o is GameObject go) {
 			foreach(Transform child in go.transform.children.ToArray()) Destroy(child.gameObject);
 			foreach(Component c in go.components.ToArray()) Destroy(c);
 			Engine.objects.Remove(go);

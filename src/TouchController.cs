@@ -262,8 +262,8 @@ public class TouchController : MonoBehaviour {
 					mergedTouchData[mergedTouchDataIndex].delta = newTouch.delta;
 					mergedTouchData[mergedTouchDataIndex].id = newTouch.id;
 					// beganPos comes from the stored touch because real touches only carry it on
-					// their Began frame.
-					mergedTouchData[mergedTouchDataIndex].beganPos = existingTouch.beganPos;
+					// their Began frame; a finger id that begins again takes its own.
+					mergedTouchData[mergedTouchDataIndex].beganPos = Began(newTouch.phase) ? newTouch.beganPos : existingTouch.beganPos;
 					mergedTouchData[mergedTouchDataIndex].endedPos = newTouch.endedPos;
 					break;
 				}

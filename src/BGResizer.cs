@@ -9,11 +9,11 @@ public class BGResizer : MonoBehaviour {
 		float ourAspect = transform.localScale.x / transform.localScale.y;
 		float worldXMin = Camera.main.ScreenToWorldPoint(new Vector3(0,0,0)).x;
 		float worldXMax = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width,0,0)).x;
-		float calculatedHeight = worldXMax - worldXMin;
-		float calculatedWidth = calculatedHeight / ourAspect;
-		transform.localScale = new Vector3(calculatedHeight, calculatedWidth, 1f);
+		float calculatedWidth = worldXMax - worldXMin;
+		float calculatedHeight = calculatedWidth / ourAspect;
+		transform.localScale = new Vector3(calculatedWidth, calculatedHeight, 1f);
 		
-		Vector3 newPos = new Vector3((-calculatedHeight/2f), 0,0);
+		Vector3 newPos = new Vector3((-calculatedWidth/2f), 0,0);
 		transform.localPosition = newPos;
 	}	
 }

@@ -48,15 +48,15 @@ public class PauseMenu : MonoBehaviour {
 		if(instance) {
 			instance.gameObject.SetActiveRecursively(true);
 		} else {
-			Transform codePlz;
+			Transform menuPrefab;
 			if(orientation == ScreenOrientation.Portrait || orientation == ScreenOrientation.PortraitUpsideDown) {
-				codePlz = Resources.Load("Pause Menu (Portrait)", typeof(Transform)) as Transform;
+				menuPrefab = Resources.Load("Pause Menu (Portrait)", typeof(Transform)) as Transform;
 			} else {
-				codePlz = Resources.Load("Pause Menu (Landscape)", typeof(Transform)) as Transform;
+				menuPrefab = Resources.Load("Pause Menu (Landscape)", typeof(Transform)) as Transform;
 			}
 			
 			// The loaded menu is the instance at once, so its Start leaves it shown.
-			instance = (Instantiate(codePlz, codePlz.position, codePlz.rotation) as Transform).GetComponent<PauseMenu>();
+			instance = (Instantiate(menuPrefab, menuPrefab.position, menuPrefab.rotation) as Transform).GetComponent<PauseMenu>();
 		}
 	}
 	

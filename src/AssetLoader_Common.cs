@@ -3,8 +3,8 @@ using UnityEngine;
 using Object = UnityEngine.Object;
 
 // typedefs
-public delegate string PathFromGUIDDelegate(string path);
-public delegate string GUIDFromPathDelegate(string guid);
+public delegate string PathFromGUIDDelegate(string guid);
+public delegate string GUIDFromPathDelegate(string path);
 public delegate UnityEngine.Object LoadAssetDelegate(string path, System.Type type);
 public delegate string GetAssetPathDelegate(UnityEngine.Object asset);
 /// <summary>

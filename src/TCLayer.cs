@@ -157,12 +157,7 @@ public class TCLayer {
 			Hashtable hits = CheckAllHit(touchData.pos);
 			foreach (TCElement element in elements) {
 				if(element.eventRegistered==phase && InHits(element.uiCollider, hits)) {
-					if(phase == TCPhase.Moved) {
-						element.callback(touchData);
-					}
-					else {
-						element.callback(touchData);
-					}
+					element.callback(touchData);
 				}
 			}
 		}
